@@ -1,0 +1,24 @@
+using VelvaLin.GameFramework;
+using VelvaLin.GameFramework.SdlDotNet;
+using SdlDotNet.Graphics;
+using SdlDotNet.Audio;
+using SdlDotNet.Input;
+
+namespace vector_survive
+{
+    abstract class BaseObject : Component
+    {
+        protected static readonly Point2D[] axisOffsets = new Point2D[] 
+        { 
+            new Point2D(-2048, -2048),
+            new Point2D(    0, -2048),
+            new Point2D( 2048, -2048),
+            new Point2D(-2048,     0),
+            new Point2D(    0,     0),
+            new Point2D( 2048,     0),
+            new Point2D(-2048,  2048),
+            new Point2D(    0,  2048),
+            new Point2D( 2048,  2048), 
+        };
+    }
+}

@@ -1,0 +1,10 @@
+namespace vector_survive
+{
+	abstract class DeathReason
+	{
+	}
+
+	class LifetimeDeathReason : DeathReason
+	{
+	}
+}

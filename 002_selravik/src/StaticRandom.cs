@@ -1,0 +1,27 @@
+using System;
+
+namespace VelvaLin.GameFramework {
+    public static class StaticRandom {
+        private static Random random;
+
+        static StaticRandom() {
+            random = new Random();
+        }
+
+        public static int Get() {
+            return random.Next();
+        }
+
+        public static int Get(int maxValue) {
+            return random.Next(maxValue);
+        }
+
+        public static int Get(int minValue, int maxValue) {
+            return random.Next(minValue, maxValue);
+        }
+
+        public static double GetDouble() {
+            return random.NextDouble();
+        }
+    }
+}
