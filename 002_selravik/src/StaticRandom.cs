@@ -2,10 +2,10 @@ using System;
 
 namespace VelvaLin.GameFramework {
     public static class StaticRandom {
-        private static Random random;
+        private static System.Random random;
 
         static StaticRandom() {
-            random = new Random();
+            random = new System.Random();
         }
 
         public static int Get() {
