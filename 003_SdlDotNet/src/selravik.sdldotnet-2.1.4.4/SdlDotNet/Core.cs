@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using SdlDotNet.Audio;
 using SdlDotNet.Graphics;
-using SdlDotNet.Graphics.Sprites;
 using SdlDotNet.Input;
 
 namespace VelvaLin.GameFramework.SdlDotNet

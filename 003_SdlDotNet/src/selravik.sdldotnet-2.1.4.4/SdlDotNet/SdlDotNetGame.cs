@@ -274,6 +274,7 @@ namespace VelvaLin.GameFramework.SdlDotNet
 		/// </summary>
 		public override void Run()
 		{
+			quitRequested = false;
 			global::SdlDotNet.Core.Events.Run();
 		}
 
