@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using SdlDotNet.Graphics;
 
 using VelvaLin.GameFramework;
+using VelvaLin.GameFramework.SdlDotNet;
 
 namespace vector_survive
 {

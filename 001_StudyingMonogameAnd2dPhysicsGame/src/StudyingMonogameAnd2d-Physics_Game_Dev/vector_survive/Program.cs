@@ -45,7 +45,7 @@ namespace vector_survive
                 SaveData.Load(SAVEFILE);
             } else {
                 for(int i = 1;i <= 10;i++) {
-                    Global.Ranking[i] = new RankingRecord(RANKING_DEFAULT_NAME, i * RANKING_DEFAULT_SCORE_FACTOR);
+                    Global.Ranking[i] = new RankingRecord(RANKING_DEFAULT_NAME, (11 - i) * RANKING_DEFAULT_SCORE_FACTOR);
                 }
             }
             Game.Run();

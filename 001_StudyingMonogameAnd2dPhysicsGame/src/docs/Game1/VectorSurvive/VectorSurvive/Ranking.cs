@@ -7,7 +7,7 @@ namespace vector_survive
 	class Ranking : IEnumerable<RankingRecord>
 	{
 		public const int LENGTH = 10;
-		public const int NAME_LENGTH_LIMIT = 8;
+		public const int NAME_MAX_LENGTH = 8;
 
 		List<RankingRecord> list;
 
