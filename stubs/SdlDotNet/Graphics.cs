@@ -137,6 +137,8 @@ namespace SdlDotNet.Graphics
 			Sdl.SDL_Rect sourceRect = new Sdl.SDL_Rect(0, 0, (short)size.Width, (short)size.Height);
 			Sdl.SDL_Rect destinationRect = new Sdl.SDL_Rect((short)destination.X, (short)destination.Y, 0, 0);
 			Sdl.SDL_BlitSurface(source.Handle, ref sourceRect, Handle, ref destinationRect);
+			// 使い捨ての面が転送中にファイナライズされないようにする
+			GC.KeepAlive(source);
 		}
 
 		public Surface CreateScaledSurface(double zoom)
