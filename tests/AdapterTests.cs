@@ -73,14 +73,8 @@ namespace VectorSurvive.Tests
 			Game.Phase = new ProbePhase { Updated = () => { keys.Add(Keyboard.GetKeyState(Key.Space)); buttons.Add(Mouse.GetButtonState(MouseButton.SecondaryButton)); } };
 			Game.ReserveProcess(1, () => Harness.Push(Key.Space, true));
 			Game.ReserveProcess(4, () => Harness.Push(Key.Space, false));
-			Game.ReserveProcess(2, () =>
-			{
-				Sdl.SDL_Event e = new Sdl.SDL_Event();
-				e.type = e.button.type = Sdl.SDL_MOUSEBUTTONDOWN;
-				e.button.button = (byte)MouseButton.SecondaryButton;
-				Sdl.SDL_PushEvent(out e);
-				Mouse.Location = new Point2D(100, 50);
-			});
+			Game.ReserveProcess(2, () => { Harness.Push(MouseButton.SecondaryButton, true); Mouse.Location = new Point2D(100, 50); });
+			Game.ReserveProcess(6, () => Harness.Push(MouseButton.SecondaryButton, false));
 			Point2D location = new Point2D();
 			Point2D delta = new Point2D();
 			Game.ReserveProcess(4, () => Sdl.SDL_WarpMouse((short)(10 + 2 * 130), (short)(20 + 2 * 20)));

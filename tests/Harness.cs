@@ -39,6 +39,14 @@ namespace VectorSurvive.Tests
 			Sdl.SDL_PushEvent(out e);
 		}
 
+		public static void Push(MouseButton button, bool down)
+		{
+			Sdl.SDL_Event e = new Sdl.SDL_Event();
+			e.type = e.button.type = (byte)(down ? Sdl.SDL_MOUSEBUTTONDOWN : Sdl.SDL_MOUSEBUTTONUP);
+			e.button.button = (byte)button;
+			Sdl.SDL_PushEvent(out e);
+		}
+
 		public static void Press(Key key, uint frame)
 		{
 			Game.ReserveProcess(frame, () => Push(key, true));
