@@ -143,12 +143,12 @@ namespace VectorSurvive.Tests
 			Game.ShowFpsOnCaption = true;
 			Game.ReserveProcess(2, Game.Quit);
 			Game.Run();
-			Assert.Matches(new Regex(@"^vs \( fps : \d+ / 60 \)$"), SdlDotNet.Graphics.Video.WindowCaption);
+			Assert.Matches(new Regex(@"^vs \( fps : \d+ / 60 \)$"), Harness.Caption());
 
 			Game.ShowFpsOnCaption = false;
 			Game.ReserveProcess(2, Game.Quit);
 			Game.Run();
-			Assert.Equal("vs", SdlDotNet.Graphics.Video.WindowCaption);
+			Assert.Equal("vs", Harness.Caption());
 		}
 	}
 }

@@ -64,6 +64,19 @@ namespace VectorSurvive.Tests
 			return Marshal.ReadInt32(pixels, y * pitch + x * 4) & 0xFFFFFF;
 		}
 
+		[DllImport("libSDL-1.2.so.0")]
+		private static extern void SDL_WM_GetCaption(out IntPtr title, out IntPtr icon);
+
+		/// <summary>
+		/// SDL のウィンドウのタイトルです。(Tao.Sdl の版は SDL の文字列を解放してしまうため使いません。)
+		/// </summary>
+		public static string Caption()
+		{
+			IntPtr title, icon;
+			SDL_WM_GetCaption(out title, out icon);
+			return Marshal.PtrToStringAnsi(title);
+		}
+
 		public static int LitPixels(int width, int height)
 		{
 			int count = 0;

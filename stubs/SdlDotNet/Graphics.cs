@@ -13,12 +13,6 @@ namespace SdlDotNet.Graphics
 	{
 		public static string WindowCaption
 		{
-			get
-			{
-				string title, icon;
-				Sdl.SDL_WM_GetCaption(out title, out icon);
-				return title;
-			}
 			set { Sdl.SDL_WM_SetCaption(value, value); }
 		}
 
