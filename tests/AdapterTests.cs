@@ -103,11 +103,11 @@ namespace VectorSurvive.Tests
 				sound.Volume = 32;
 				sound.Play();
 				sound.Play();
-				int allocated = SdlDotNet.Audio.Mixer.ChannelsAllocated;
+				int allocated = SdlMixer.Mix_AllocateChannels(-1);
 				Thread.Sleep(600);
 				sound.Play();
 				sound.Play();
-				Assert.Equal(allocated, SdlDotNet.Audio.Mixer.ChannelsAllocated);
+				Assert.Equal(allocated, SdlMixer.Mix_AllocateChannels(-1));
 				Assert.True(music.IsPlaying);
 
 				music.Stop();

@@ -88,7 +88,6 @@ namespace SdlDotNet.Audio
 
 		public static int ChannelsAllocated
 		{
-			get { return SdlMixer.Mix_AllocateChannels(-1); }
 			set { SdlMixer.Mix_AllocateChannels(value); }
 		}
 

@@ -96,13 +96,11 @@ namespace SdlDotNet.Graphics
 
 		public byte Alpha
 		{
-			get { return alpha; }
 			set { alpha = value; SetAlpha(); }
 		}
 
 		public bool AlphaBlending
 		{
-			get { return alphaBlending; }
 			set { alphaBlending = value; SetAlpha(); }
 		}
 
