@@ -8,7 +8,6 @@ using vector_survive;
 using VelvaLin.GameFramework;
 using VelvaLin.GameFramework.SdlDotNet;
 using Xunit;
-using Mouse = VelvaLin.GameFramework.SdlDotNet.Mouse;
 
 namespace VectorSurvive.Tests
 {

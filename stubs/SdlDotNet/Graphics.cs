@@ -61,7 +61,7 @@ namespace SdlDotNet.Graphics
 	/// <summary>
 	/// SDL_Surface です。使われなくなった面はファイナライザで解放されます。
 	/// </summary>
-	public class Surface : IDisposable
+	public class Surface
 	{
 		private long bytes;
 		private byte alpha;
@@ -178,11 +178,6 @@ namespace SdlDotNet.Graphics
 				Handle = IntPtr.Zero;
 			}
 			GC.SuppressFinalize(this);
-		}
-
-		public void Dispose()
-		{
-			Close();
 		}
 
 		private void SetAlpha()
