@@ -93,6 +93,18 @@ namespace VectorSurvive.Tests
 			using (VelvaLin.GameFramework.SdlDotNet.Music music = new VelvaLin.GameFramework.SdlDotNet.Music(vector_survive.Properties.Resources.Bgm1))
 			using (VelvaLin.GameFramework.SdlDotNet.Sound sound = new VelvaLin.GameFramework.SdlDotNet.Sound(vector_survive.Properties.Resources.MenuSelect))
 			{
+				// 音量を設定しなければ最大音量で鳴る
+				int free = 0;
+				while (SdlMixer.Mix_Playing(free) != 0)
+				{
+					free++;
+				}
+				sound.Play();
+				Assert.Equal(128, SdlMixer.Mix_Volume(free, -1));
+				music.Play(true);
+				Assert.Equal(128, music.Volume);
+				music.Stop();
+
 				music.Volume = 40;
 				music.Play(true);
 				Assert.True(music.IsPlaying);

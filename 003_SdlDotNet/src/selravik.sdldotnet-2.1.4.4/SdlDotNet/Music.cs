@@ -37,13 +37,14 @@ namespace VelvaLin.GameFramework.SdlDotNet
 		/// <summary>
 		/// 音楽の再生音量を取得または設定する。
 		/// この設定はすぐに反映されないことがあり、<see cref="Music.Play"/>で使われる。
+		/// 既定は SDL_mixer の最大音量 128。
 		/// </summary>
 		public int Volume
 		{
 			get { if (channel != null) { if (channel.Volume != _volume) { channel.Volume = _volume; } return channel.Volume; } return _volume; }
 			set { if (channel != null) { channel.Volume = value; } _volume = value; }
 		}
-		private int _volume;
+		private int _volume = 128;
 
 		/// <summary>
 		/// 音楽が再生中かどうかを取得する。

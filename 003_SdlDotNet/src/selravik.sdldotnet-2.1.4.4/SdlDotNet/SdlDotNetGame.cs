@@ -243,7 +243,9 @@ namespace VelvaLin.GameFramework.SdlDotNet
 
 			// 描画
 			screenSurface.Fill(MarginColor);
-			screenSurface.Blit(bufferSurface.CreateScaledSurface(ScreenScale), new Point(Margin.Left, Margin.Top));
+			Surface scaledSurface = bufferSurface.CreateScaledSurface(ScreenScale);
+			screenSurface.Blit(scaledSurface, new Point(Margin.Left, Margin.Top));
+			scaledSurface.Close();
 			screenSurface.Update();
 
 			// 終了
@@ -327,7 +329,9 @@ namespace VelvaLin.GameFramework.SdlDotNet
 			int count = 0;
 			for (int i = maxDrawLines < debugConsoleArray.Length ? debugConsoleArray.Length - maxDrawLines : 0; i < debugConsoleArray.Length; i++)
 			{
-				args.Screen.Blit(DebugFont.Render(debugConsoleArray[i], DebugColor), new Point(0, count * DebugFont.Height));
+				Surface lineSurface = DebugFont.Render(debugConsoleArray[i], DebugColor);
+				args.Screen.Blit(lineSurface, new Point(0, count * DebugFont.Height));
+				lineSurface.Close();
 				count++;
 			}
 		}

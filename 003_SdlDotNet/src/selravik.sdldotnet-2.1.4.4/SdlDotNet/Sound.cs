@@ -34,13 +34,13 @@ namespace VelvaLin.GameFramework.SdlDotNet
 		}
 
 		/// <summary>
-		/// 効果音の再生音量を取得または設定する。
+		/// 効果音の再生音量を取得または設定する。既定は SDL_mixer の最大音量 128。
 		/// </summary>
 		public int Volume
 		{
 			get;
 			set;
-		}
+		} = 128;
 
 		/// <summary>
 		/// 効果音を再生する。
