@@ -182,13 +182,13 @@ namespace VectorSurvive.Tests
 			int stopped1 = 0, stopped2 = 0, running = 0;
 			bool resumed = false;
 			Harness.Press(Key.Escape, 10);
-			At(15, () => { paused = Game.Phase.GetType(); stopped1 = GameState.TimeIndicator.ReamingTime; });
-			At(45, () => stopped2 = GameState.TimeIndicator.ReamingTime);
+			At(15, () => { paused = Game.Phase.GetType(); stopped1 = GameState.TimeIndicator.RemainingTime; });
+			At(45, () => stopped2 = GameState.TimeIndicator.RemainingTime);
 			Harness.Press(Key.Escape, 50);
 			At(55, () => resumed = Game.Phase == game);
 			At(59, () => Focus(false));
 			At(62, () => Focus(true));
-			At(65, () => { pausedByFocus = Game.Phase.GetType(); running = GameState.TimeIndicator.ReamingTime; });
+			At(65, () => { pausedByFocus = Game.Phase.GetType(); running = GameState.TimeIndicator.RemainingTime; });
 			Harness.Press(Key.DownArrow, 70);
 			Harness.Press(Key.Space, 75);
 			At(80, () => title = Game.Phase.GetType());
@@ -207,7 +207,7 @@ namespace VectorSurvive.Tests
 		{
 			Type over = null, notRanked = null, ranked = null;
 			Game.Phase = new GamePhase();
-			At(5, () => GameState.TimeIndicator.ReamingTime = 0);
+			At(5, () => GameState.TimeIndicator.RemainingTime = 0);
 			At(8, () => over = Game.Phase.GetType());
 			Harness.Press(Key.Space, 10);
 			At(15, () => { notRanked = Game.Phase.GetType(); Game.Phase = new OverPhase(5000); });

@@ -115,7 +115,7 @@ namespace vector_survive
 				Game.Phase = new PausePhase(this);
 			}
 
-			if(GameState.TimeIndicator.ReamingTime <= 0)
+			if(GameState.TimeIndicator.RemainingTime <= 0)
 			{
 				Game.Phase = new OverPhase(GameState.ScoreIndicator.Score);
 			}

@@ -12,7 +12,7 @@ namespace vector_survive
 	/// </summary>
 	static class GameState
 	{
-		public static readonly float[] RaderRanges = new float[] { 1024, 512, 256 };
+		public static readonly float[] RadarRanges = new float[] { 1024, 512, 256 };
 
 		static GameState()
 		{

@@ -44,34 +44,34 @@ namespace vector_survive
 				}
 				else if (words[0] == "t")
 				{
-					Transform2D transaction = new Transform2D();
+					Transform2D transformation = new Transform2D();
 					if (words[1] == "rr")
 					{
-						transaction = transaction.Rotate(float.Parse(words[2]));
+						transformation = transformation.Rotate(float.Parse(words[2]));
 					}
 					if (words[1] == "rd")
 					{
-						transaction = transaction.RotateDeg(float.Parse(words[2]));
+						transformation = transformation.RotateDeg(float.Parse(words[2]));
 
 					}
 					if (words[1] == "t")
 					{
-						transaction = transaction.Translate(float.Parse(words[2]), float.Parse(words[3]));
+						transformation = transformation.Translate(float.Parse(words[2]), float.Parse(words[3]));
 					}
 					if (words[1] == "s")
 					{
 						if (words.Length == 3)
 						{
-							transaction = transaction.Scale(float.Parse(words[2]));
+							transformation = transformation.Scale(float.Parse(words[2]));
 						}
 						if (words.Length == 4)
 						{
-							transaction = transaction.Scale(float.Parse(words[2]), float.Parse(words[3]));
+							transformation = transformation.Scale(float.Parse(words[2]), float.Parse(words[3]));
 						}
 					}
 					for (int i = 0; i < Vertices.Count; i++)
 					{
-						Vertices[i] = transaction.Apply(Vertices[i]);
+						Vertices[i] = transformation.Apply(Vertices[i]);
 					}
 				}
 			}

@@ -16,8 +16,8 @@ namespace vector_survive
 		const int FIRE_INTERVAL = 5;
 		const float BULLET_SPEED = 15.0f;
 		const float COLLISION_RADIUS = 5;
-		const float KEYBOARD_SENSITIVETY = 0.005f;
-		const float MOUSE_SENSITIVETY = 0.005f;
+		const float KEYBOARD_SENSITIVITY = 0.005f;
+		const float MOUSE_SENSITIVITY = 0.005f;
 		const float ACCELERATION = 0.2f;
 		const float DIRECTION_FRICTION = 0.0033333332f;
 		const float MAX_VELOCITY = 25.0f;
@@ -25,14 +25,14 @@ namespace vector_survive
 		const int INVINCIBLE_FRAMES = 180;
 
 		static Sound shotSound;
-		static Sound exlodeSound;
+		static Sound explodeSound;
 
 		static Player()
 		{
 			shotSound = new Sound(Properties.Resources.PlayerShot);
 			shotSound.Volume = 48;
-			exlodeSound = new Sound(Properties.Resources.PlayerExplode);
-			exlodeSound.Volume = 48;
+			explodeSound = new Sound(Properties.Resources.PlayerExplode);
+			explodeSound.Volume = 48;
 		}
 
 		private int lastFiredFrame;
@@ -53,11 +53,11 @@ namespace vector_survive
 			base.UpdateImplementation(args);
 			if(!IsAlive) return;
 
-			Direction += Mouse.DeltaLocation.X * KEYBOARD_SENSITIVETY;
+			Direction += Mouse.DeltaLocation.X * MOUSE_SENSITIVITY;
 			Mouse.Location = new Point2D(Game.Resolution.Width / 2, Game.Resolution.Height / 2);
 
-			if(0 < Keyboard.GetKeyState(Key.LeftArrow)) DirectionVelocity -= KEYBOARD_SENSITIVETY;
-			if(0 < Keyboard.GetKeyState(Key.RightArrow)) DirectionVelocity += KEYBOARD_SENSITIVETY;
+			if(0 < Keyboard.GetKeyState(Key.LeftArrow)) DirectionVelocity -= KEYBOARD_SENSITIVITY;
+			if(0 < Keyboard.GetKeyState(Key.RightArrow)) DirectionVelocity += KEYBOARD_SENSITIVITY;
 
 			if(DirectionVelocity < -DIRECTION_FRICTION) DirectionVelocity += DIRECTION_FRICTION;
 			else if(DIRECTION_FRICTION < DirectionVelocity) DirectionVelocity -= DIRECTION_FRICTION;
@@ -115,9 +115,9 @@ namespace vector_survive
 				Velocity = new Vector2D();
 				DirectionVelocity = 0;
 				GameState.ScoreIndicator.Score -= 1000;
-				ScoreEffect score = new ScoreEffect(-1000);
-				score.Location = Location;
-				GameState.Effects.Add(score);
+				ScoreEffect scoreEffect = new ScoreEffect(-1000);
+				scoreEffect.Location = Location;
+				GameState.Effects.Add(scoreEffect);
 				Game.ReserveProcess(120, () =>
 				{
 					GameState.Player = new Player();
@@ -125,7 +125,7 @@ namespace vector_survive
 					GameState.Player.Direction = Direction;
 				});
 
-				exlodeSound.Play();
+				explodeSound.Play();
 			}
 		}
 	}

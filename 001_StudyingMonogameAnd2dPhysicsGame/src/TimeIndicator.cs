@@ -30,7 +30,7 @@ namespace vector_survive
                 startedTime = Environment.TickCount;
             }
         }
-        public int ReamingTime {
+        public int RemainingTime {
             get {
                 return TIMELIMIT - ElapsedTime;
             }
@@ -55,7 +55,7 @@ namespace vector_survive
         {
             base.UpdateImplementation(args);
 
-            if(ReamingTime / 1000 < 10) {
+            if(RemainingTime / 1000 < 10) {
                 currentSize *= ZOOM_FACTOR;
                 if(currentSize > HURRY_SIZE) {
                     currentSize = HURRY_SIZE;
@@ -67,9 +67,9 @@ namespace vector_survive
         {
             base.RenderImplementation(args);
 
-            var isTimeup = ReamingTime / 1000 < 10;
+            var isTimeup = RemainingTime / 1000 < 10;
             var color = (isTimeup && Frames / 10 % 2 == 0) ? Color.Red : Color.White;
-            var text = string.Format("time {0:D3}.{1:D2}", ReamingTime / 1000, ReamingTime % 1000 / 10);
+            var text = string.Format("time {0:D3}.{1:D2}", RemainingTime / 1000, RemainingTime % 1000 / 10);
             Global.FixedGeometry.Add(Font.GetStringGeometry(text, color, currentSize, 0.5f, Font.HorizontalPosition.Center, Font.VerticalPosition.Bottom), Location);
 
         }
