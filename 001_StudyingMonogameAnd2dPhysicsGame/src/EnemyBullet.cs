@@ -1,10 +1,8 @@
 using System;
-using VelvaLin;
 using VelvaLin.GameFramework;
 using VelvaLin.GameFramework.SdlDotNet;
 using SdlDotNet.Graphics;
 using SdlDotNet.Audio;
-using WF = System.Windows.Forms;
 using Random = VelvaLin.GameFramework.Random;
 
 namespace vector_survive

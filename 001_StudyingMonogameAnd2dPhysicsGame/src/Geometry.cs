@@ -7,7 +7,6 @@ using SdlDotNet.Graphics;
 using Point = System.Drawing.Point;
 using Size = System.Drawing.Size;
 using PointF = System.Drawing.PointF;
-using PointD = VelvaLin.GameFramework.Point2D;
 
 using VelvaLin.GameFramework;
 

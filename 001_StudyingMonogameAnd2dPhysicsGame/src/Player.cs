@@ -3,8 +3,6 @@ using VelvaLin.GameFramework;
 using VelvaLin.GameFramework.SdlDotNet;
 using SdlDotNet.Graphics;
 using SdlDotNet.Input;
-using MsgBox = System.Windows.Forms.MessageBox;
-using Text = System.Windows.Forms.Application;
 using Random = VelvaLin.GameFramework.Random;
 using Mouse = VelvaLin.GameFramework.SdlDotNet.Mouse;
 using Keyboard = VelvaLin.GameFramework.SdlDotNet.Keyboard;

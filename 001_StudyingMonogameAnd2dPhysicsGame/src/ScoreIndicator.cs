@@ -1,7 +1,6 @@
 using System;
 using VelvaLin.GameFramework;
 using VelvaLin.GameFramework.SdlDotNet;
-using WinfowsForms = System.Windows.Forms;
 
 namespace vector_survive
 {

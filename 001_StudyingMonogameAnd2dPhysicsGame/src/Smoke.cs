@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using VelvaLin.GameFramework;
 using VelvaLin.GameFramework.SdlDotNet;
-using WinfowsForms = System.Windows.Forms;
 using Random = VelvaLin.GameFramework.Random;
 
 namespace vector_survive
