@@ -35,14 +35,13 @@ namespace vector_survive
         {
             base.UpdateImplementation(args);
 
-            Direction = (float)Velocity.Direction;
+            Direction = Velocity.Direction;
 
             if(canFire && Random.GetDouble() < 0.01) {
                 canFire = false;
                 var burstCount = Random.Get(MIN_BURST_COUNT, MAX_BURST_COUNT + 1);
                 for(int i = 0;i < burstCount;i++) {
-                    var localIndex = i;
-                    Game.ReserveProcess((uint)(FIRE_INTERVAL * localIndex), new MethodInvoker(() =>
+                    Game.ReserveProcess((uint)(FIRE_INTERVAL * i), new MethodInvoker(() =>
                     {
                         if(IsAlive) {
                             var bullet = new EnemyBullet();

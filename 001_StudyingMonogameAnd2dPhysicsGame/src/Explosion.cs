@@ -21,7 +21,7 @@ namespace vector_survive
         public Explosion(Color color)
         {
             Lifetime = Random.Get(20, 40);
-            originalGeometry = new Geometry((float)Random.Get(8, 16), 5, color);
+            originalGeometry = new Geometry(Random.Get(8, 16), 5, color);
             DirectionVelocity = (float)(Random.GetDouble() - 0.5);
         }
 

@@ -78,8 +78,8 @@ namespace vector_survive
 			if(Random.GetDouble() < ENEMY_APPEAR_RATE && GameState.Enemies.Count < ENEMY_APPEAR_LIMIT && COUNT_LENGTH * COUNT_INTERVAL < Frames)
 			{
 				Enemy enemy = constructors.GetRandomItem()();
-				enemy.Location = GameState.Player.Location + (Point2D)Vector2D.FromDirection((float)Random.Get(), ENEMY_APPEAR_RADIUS);
-				enemy.Velocity = Vector2D.FromDirection((float)Random.Get(), Random.Get(5, ENEMY_APPEAR_LIMIT));
+				enemy.Location = GameState.Player.Location + (Point2D)Vector2D.FromDirection(Random.Get(), ENEMY_APPEAR_RADIUS);
+				enemy.Velocity = Vector2D.FromDirection(Random.Get(), Random.Get(5, ENEMY_APPEAR_LIMIT));
 				GameState.Enemies.Add(enemy);
 			}
 

@@ -48,8 +48,7 @@ namespace vector_survive
             menuItems.Add(item);
 
             // 位置調整
-            Size resolution = Game.Resolution;
-            Point2D location = new Point2D(resolution.Width / 2, Game.Resolution.Height * 2 / 3);
+            Point2D location = new Point2D(Game.Resolution.Width / 2, Game.Resolution.Height * 2 / 3);
             location.Y -= (menuItems.Count - 1) * Global.MENU_PADDING / 2;
             for (int i = 0; i < menuItems.Count; i++)
             {

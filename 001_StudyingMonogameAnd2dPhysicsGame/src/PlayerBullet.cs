@@ -22,7 +22,7 @@ namespace vector_survive
         {
             base.UpdateImplementation(args);
 
-            Direction = (float)Velocity.Direction;
+            Direction = Velocity.Direction;
 
             foreach(var actor in GameState.Enemies) {
                 if(CheckCollision(actor)) {

@@ -26,12 +26,10 @@ namespace vector_survive
             if(Game.Fullscreen) {
                 var screenBounds = Screen.PrimaryScreen.Bounds;
                 var screenWidth = screenBounds.Width;
-                var screenHeight = Screen.PrimaryScreen.Bounds.Height;
-                var marginX = 0;
-                var marginY = 0;
+                var screenHeight = screenBounds.Height;
                 Game.MarginColor = Color.Black;
-                marginX = (screenWidth - Game.Resolution.Width) / 2;
-                marginY = (screenHeight - Game.Resolution.Height ) / 2;
+                var marginX = (screenWidth - Game.Resolution.Width) / 2;
+                var marginY = (screenHeight - Game.Resolution.Height ) / 2;
                 Game.Margin = new Padding(marginX, marginY, marginX, marginY);
             }
 

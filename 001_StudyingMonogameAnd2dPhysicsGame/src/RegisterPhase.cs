@@ -141,8 +141,7 @@ namespace vector_survive
 			}
 
 			string input = name.Replace(' ', '_');
-			string cursor = cursorString;
-			cursor = cursor.Replace('_', input[currentPosition]);
+			string cursor = cursorString.Replace('_', input[currentPosition]);
 			input = input.Remove(currentPosition, 1).Insert(currentPosition, " ");
 
 			// 点滅表示
