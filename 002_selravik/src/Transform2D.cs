@@ -76,12 +76,12 @@ namespace VelvaLin.GameFramework
 		public Transform2D Append(Transform2D transform)
 		{
 			Transform2D transformed = new Transform2D();
-			for (int r = 0; r < 3; r++)
+			for (int r = 0; r < DIMENSION; r++)
 			{
-				for (int c = 0; c < 3; c++)
+				for (int c = 0; c < DIMENSION; c++)
 				{
 					transformed.Matrix[r, c] = 0;
-					for (int i = 0; i < 3; i++)
+					for (int i = 0; i < DIMENSION; i++)
 					{
 						transformed.Matrix[r, c] += transform.Matrix[r, i] * this.Matrix[i, c];
 					}
@@ -95,10 +95,10 @@ namespace VelvaLin.GameFramework
 		{
 			float[] point = { pt.X, pt.Y, 1.0f };
 			float[] result = new float[DIMENSION];
-			for (int r = 0; r < 3; r++)
+			for (int r = 0; r < DIMENSION; r++)
 			{
 				result[r] = 0.0f;
-				for (int i = 0; i < 3; i++)
+				for (int i = 0; i < DIMENSION; i++)
 				{
 					result[r] += (float) (Matrix[r, i] * point[i]);
 				}

@@ -113,12 +113,12 @@ namespace VelvaLin.GameFramework
 		public Transform3D Append(Transform3D transform)
 		{
 			Transform3D transformed = new Transform3D();
-			for (int r = 0; r < 4; r++)
+			for (int r = 0; r < DIMENSION; r++)
 			{
-				for (int c = 0; c < 4; c++)
+				for (int c = 0; c < DIMENSION; c++)
 				{
 					transformed.Matrix[r, c] = 0;
-					for (int i = 0; i < 4; i++)
+					for (int i = 0; i < DIMENSION; i++)
 					{
 						transformed.Matrix[r, c] += transform.Matrix[r, i] * this.Matrix[i, c];
 					}
@@ -132,10 +132,10 @@ namespace VelvaLin.GameFramework
 		{
 			float[] point = { pt.X, pt.Y, pt.Z, 1.0f };
 			float[] result = new float[DIMENSION];
-			for (int r = 0; r < 4; r++)
+			for (int r = 0; r < DIMENSION; r++)
 			{
 				result[r] = 0.0f;
-				for (int i = 0; i < 4; i++)
+				for (int i = 0; i < DIMENSION; i++)
 				{
 					result[r] += (float) (Matrix[r, i] * point[i]);
 				}
