@@ -14,10 +14,10 @@ namespace VelvaLin.GameFramework
 
 		protected abstract void Restore();
 
-public static void Save(string fileName)
+		public static void Save(string fileName)
 		{
- 			T saveData = new T();
- 			saveData.Prepare();
+			T saveData = new T();
+			saveData.Prepare();
 			using (FileStream fs = new FileStream(fileName, FileMode.Create))
 			{
 				ObjectSerializer<T>.Save(fs, saveData);
