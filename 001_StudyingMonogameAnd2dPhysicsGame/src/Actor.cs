@@ -29,10 +29,10 @@ namespace vector_survive
             Location += (Point2D)Velocity;
             Direction += DirectionVelocity;
             var rawLocation = Location;
-            rawLocation.X %= 2048;
-            rawLocation.Y %= 2048;
-            if(rawLocation.X < 0) { rawLocation.X += 2048; }
-            if(rawLocation.Y < 0) { rawLocation.Y += 2048; }
+            rawLocation.X %= Global.WORLD_SIZE;
+            rawLocation.Y %= Global.WORLD_SIZE;
+            if(rawLocation.X < 0) { rawLocation.X += Global.WORLD_SIZE; }
+            if(rawLocation.Y < 0) { rawLocation.Y += Global.WORLD_SIZE; }
             Location = rawLocation;
         }
 

@@ -10,15 +10,15 @@ namespace vector_survive
     {
         protected static readonly Point2D[] axisOffsets = new Point2D[] 
         { 
-            new Point2D(-2048, -2048),
-            new Point2D(    0, -2048),
-            new Point2D( 2048, -2048),
-            new Point2D(-2048,     0),
-            new Point2D(    0,     0),
-            new Point2D( 2048,     0),
-            new Point2D(-2048,  2048),
-            new Point2D(    0,  2048),
-            new Point2D( 2048,  2048), 
+            new Point2D(-Global.WORLD_SIZE, -Global.WORLD_SIZE),
+            new Point2D(                 0, -Global.WORLD_SIZE),
+            new Point2D( Global.WORLD_SIZE, -Global.WORLD_SIZE),
+            new Point2D(-Global.WORLD_SIZE,                  0),
+            new Point2D(                 0,                  0),
+            new Point2D( Global.WORLD_SIZE,                  0),
+            new Point2D(-Global.WORLD_SIZE,  Global.WORLD_SIZE),
+            new Point2D(                 0,  Global.WORLD_SIZE),
+            new Point2D( Global.WORLD_SIZE,  Global.WORLD_SIZE), 
         };
     }
 }

@@ -27,7 +27,7 @@ namespace vector_survive
             base.UpdateImplementation(args);
 
             // 同じ座標でのプレイヤーを検索します。
-            var minDeltaPlayer = Vector2D.FromPoint(2048, 2048);
+            var minDeltaPlayer = Vector2D.FromPoint(Global.WORLD_SIZE, Global.WORLD_SIZE);
             foreach(var offset in axisOffsets) {
                 var deltaPlayer = (Vector2D)(GameState.Player.Location - Location + offset);
                 if(deltaPlayer.Length < minDeltaPlayer.Length) {

@@ -47,15 +47,15 @@ namespace vector_survive
 		{
 			Mouse.Visible = false;
 			
-			for(float x = 0; x < 2048; x += 204.8f)
+			for(float x = 0; x < Global.WORLD_SIZE; x += 204.8f)
 			{
 				grid.Vertices.Add(new Point2D(x, 0));
-				grid.Vertices.Add(new Point2D(x, 2048));
+				grid.Vertices.Add(new Point2D(x, Global.WORLD_SIZE));
 			}
-			for(float y = 0; y < 2048; y += 204.8f)
+			for(float y = 0; y < Global.WORLD_SIZE; y += 204.8f)
 			{
 				grid.Vertices.Add(new Point2D(0, y));
-				grid.Vertices.Add(new Point2D(2048, y));
+				grid.Vertices.Add(new Point2D(Global.WORLD_SIZE, y));
 			}
 			for(int i = 0; i < grid.Vertices.Count; i += 2)
 			{
@@ -142,17 +142,17 @@ namespace vector_survive
 
 			Geometry world = Global.WorldGeometry.Clone();
 			world.Add(world.GetTransformedGeometry(new Transform2D()
-				.Translate(2048, 0)
+				.Translate(Global.WORLD_SIZE, 0)
 				));
 			world.Add(world.GetTransformedGeometry(new Transform2D()
-				.Translate(-2048, 0)
+				.Translate(-Global.WORLD_SIZE, 0)
 				));
 			Geometry world2 = world.Clone();
 			world.Add(world2.GetTransformedGeometry(new Transform2D()
-				.Translate(0, 2048)
+				.Translate(0, Global.WORLD_SIZE)
 				));
 			world.Add(world2.GetTransformedGeometry(new Transform2D()
-				.Translate(0, -2048)
+				.Translate(0, -Global.WORLD_SIZE)
 				));
 			world.GetTransformedGeometry(new Transform2D()
 				.Translate(-GameState.Player.Location.X, -GameState.Player.Location.Y)
