@@ -110,7 +110,7 @@ namespace vector_survive
 
 			GameState.TimeIndicator.Update(args);
 			
-			if(Keyboard.GetKeyState(Key.Escape) == 1 || !Game.HasFocus)
+			if(Keyboard.GetKeyState(Key.Escape) == KeyPhase.Pressed || !Game.HasFocus)
 			{
 				Game.Phase = new PausePhase(this);
 			}

@@ -64,11 +64,11 @@ namespace vector_survive
             base.UpdateImplementation(args);
 
             // メニュー選択の上下
-            if (Keyboard.GetKeyState(Key.UpArrow) == 1)
+            if (Keyboard.GetKeyState(Key.UpArrow) == KeyPhase.Pressed)
             {
                 selectedMenu -= 1;
             }
-            if (Keyboard.GetKeyState(Key.DownArrow) == 1)
+            if (Keyboard.GetKeyState(Key.DownArrow) == KeyPhase.Pressed)
             {
                 selectedMenu += 1;
             }
@@ -86,14 +86,14 @@ namespace vector_survive
             }
 
             // 実行
-            if (Keyboard.GetKeyState(Key.Space) == 1)
+            if (Keyboard.GetKeyState(Key.Space) == KeyPhase.Pressed)
             {
                 menuItems[selectedMenu].Activate();
                 return;
             }
 
             // 戻る
-            if (Keyboard.GetKeyState(Key.Escape) == 1)
+            if (Keyboard.GetKeyState(Key.Escape) == KeyPhase.Pressed)
             {
                 this.BackToGame();
             }

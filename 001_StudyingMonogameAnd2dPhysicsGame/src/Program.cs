@@ -42,8 +42,8 @@ namespace vector_survive
             if(File.Exists(SAVEFILE)) {
                 SaveData.Load(SAVEFILE);
             } else {
-                for(int i = 1;i <= 10;i++) {
-                    Global.Ranking[i] = new RankingRecord(RANKING_DEFAULT_NAME, (11 - i) * RANKING_DEFAULT_SCORE_FACTOR);
+                for(int i = 1;i <= Ranking.LENGTH;i++) {
+                    Global.Ranking[i] = new RankingRecord(RANKING_DEFAULT_NAME, (Ranking.LENGTH + 1 - i) * RANKING_DEFAULT_SCORE_FACTOR);
                 }
             }
             Game.Run();

@@ -28,7 +28,7 @@ namespace vector_survive
 
             const int NAME_SIZE = 8;
             var format = "{0, 4} {1, -" + NAME_SIZE.ToString() + "} {2, 6}";
-            for(int rank = 0;rank <= 10;rank++) {
+            for(int rank = 0;rank <= Ranking.LENGTH;rank++) {
                 string text;
                 if(rank == 0) {
                     text = string.Format(format, "rank", "name", "score");

@@ -68,7 +68,7 @@ namespace vector_survive
 			base.UpdateImplementation(args);
 
 			// カーソル移動
-			if (Keyboard.GetKeyState(Key.LeftArrow) == 1)
+			if (Keyboard.GetKeyState(Key.LeftArrow) == KeyPhase.Pressed)
 			{
 				currentPosition--;
 				if (currentPosition < 0)
@@ -76,7 +76,7 @@ namespace vector_survive
 					currentPosition = 0;
 				}
 			}
-			if (Keyboard.GetKeyState(Key.RightArrow) == 1)
+			if (Keyboard.GetKeyState(Key.RightArrow) == KeyPhase.Pressed)
 			{
 				currentPosition++;
 				if (Ranking.NAME_MAX_LENGTH <= currentPosition)
@@ -88,8 +88,8 @@ namespace vector_survive
 			// 文字変更
 			int upState = Keyboard.GetKeyState(Key.UpArrow);
 			int downState = Keyboard.GetKeyState(Key.DownArrow);
-			bool up = upState == 1 || (CURSOR_AUTO_WAIT < upState && upState % CURSOR_AUTO_INTERVAL == 1);
-			bool down = downState == 1 || (CURSOR_AUTO_WAIT < downState && downState % CURSOR_AUTO_INTERVAL == 1);
+			bool up = upState == KeyPhase.Pressed || (CURSOR_AUTO_WAIT < upState && upState % CURSOR_AUTO_INTERVAL == 1);
+			bool down = downState == KeyPhase.Pressed || (CURSOR_AUTO_WAIT < downState && downState % CURSOR_AUTO_INTERVAL == 1);
 			if (up || down)
 			{
 				int index = AVAILABLE_LETTERS.IndexOf(name[currentPosition]);
@@ -111,7 +111,7 @@ namespace vector_survive
 			}
 
 			// 登録
-			if (Keyboard.GetKeyState(Key.Space) == 1)
+			if (Keyboard.GetKeyState(Key.Space) == KeyPhase.Pressed)
 			{
 				int position = Global.Ranking.GetPosition(score);
 				RankingRecord record = new RankingRecord(name, score);
@@ -121,7 +121,7 @@ namespace vector_survive
 			}
 
 			// 戻る
-			if (Keyboard.GetKeyState(Key.Escape) == 1)
+			if (Keyboard.GetKeyState(Key.Escape) == KeyPhase.Pressed)
 			{
 				Game.Phase = new RankingPhase();
 			}
