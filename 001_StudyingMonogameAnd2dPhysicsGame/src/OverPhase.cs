@@ -22,20 +22,20 @@ namespace vector_survive
             fixedGeometry = new Geometry();
             keyGeometry = new Geometry();
 
-            var stringGeometry = Font.GetStringGeometry("gameover", Color.Gray, 16, 2);
+            var stringGeometry = Font.GetStringGeometry("gameover", Color.Gray, Global.CAPTION_SIZE, Global.CAPTION_GAP);
             fixedGeometry.Add(stringGeometry, Game.Resolution.Width / 2, Game.Resolution.Height / 4);
 
-            stringGeometry = Font.GetStringGeometry("your score was", Color.Gray, 8);
+            stringGeometry = Font.GetStringGeometry("your score was", Color.Gray, Global.MESSAGE_SIZE);
             fixedGeometry.Add(stringGeometry, Game.Resolution.Width / 2, Game.Resolution.Height / 2 - 72);
 
             stringGeometry = Font.GetStringGeometry(score.ToString(), Color.White, 48, 1);
             fixedGeometry.Add(stringGeometry, Game.Resolution.Width / 2, Game.Resolution.Height / 2);
 
-            stringGeometry = Font.GetStringGeometry(" pts.", Color.Gray, 8);
+            stringGeometry = Font.GetStringGeometry(" pts.", Color.Gray, Global.MESSAGE_SIZE);
             fixedGeometry.Add(stringGeometry, Game.Resolution.Width / 2, Game.Resolution.Height / 2 + 72);
 
-            stringGeometry = Font.GetStringGeometry("[ space ] next screen", Color.Gray, 8);
-            keyGeometry.Add(stringGeometry, Game.Resolution.Width / 2, Game.Resolution.Height - 24);
+            stringGeometry = Font.GetStringGeometry("[ space ] next screen", Color.Gray, Global.MESSAGE_SIZE);
+            keyGeometry.Add(stringGeometry, Game.Resolution.Width / 2, Game.Resolution.Height - Global.MESSAGE_MARGIN);
 
             this.score = score;
 

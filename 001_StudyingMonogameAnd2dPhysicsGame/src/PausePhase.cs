@@ -35,15 +35,15 @@ namespace vector_survive
             GameState.TimeIndicator.Stop();
 
             fixedGeometry = new Geometry();
-            Geometry geo = Font.GetStringGeometry("pause", Color.Gray, 16, 2);
+            Geometry geo = Font.GetStringGeometry("pause", Color.Gray, Global.CAPTION_SIZE, Global.CAPTION_GAP);
             fixedGeometry.Add(geo, Game.Resolution.Width / 2, Game.Resolution.Height / 3);
 
             menuItems = new List<MenuItem>();
-            MenuItem item = new MenuItem(Font.GetStringGeometry(GAME_STRING, Color.White, 8));
+            MenuItem item = new MenuItem(Font.GetStringGeometry(GAME_STRING, Color.White, Global.MENU_SIZE));
             item.Activated += delegate { this.BackToGame(); };
             menuItems.Add(item);
 
-            item = new MenuItem(Font.GetStringGeometry(TITLE_STRING, Color.White, 8));
+            item = new MenuItem(Font.GetStringGeometry(TITLE_STRING, Color.White, Global.MENU_SIZE));
             item.Activated += delegate { Game.Phase = new TitlePhase(); };
             menuItems.Add(item);
 

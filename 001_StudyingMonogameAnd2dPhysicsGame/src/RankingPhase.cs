@@ -23,7 +23,7 @@ namespace vector_survive
             fixedGeometry = new Geometry();
             keyGeometry = new Geometry();
 
-            var stringGeometry = Font.GetStringGeometry("ranking", Color.Gray, 16, 2);
+            var stringGeometry = Font.GetStringGeometry("ranking", Color.Gray, Global.CAPTION_SIZE, Global.CAPTION_GAP);
             fixedGeometry.Add(stringGeometry, Game.Resolution.Width / 2, Game.Resolution.Height / 10);
 
             const int NAME_SIZE = 8;
@@ -44,8 +44,8 @@ namespace vector_survive
                 }
             }
 
-            stringGeometry = Font.GetStringGeometry("[ space ] back to title", Color.Gray, 8);
-            keyGeometry.Add(stringGeometry, Game.Resolution.Width / 2, Game.Resolution.Height - 24);
+            stringGeometry = Font.GetStringGeometry("[ space ] back to title", Color.Gray, Global.MESSAGE_SIZE);
+            keyGeometry.Add(stringGeometry, Game.Resolution.Width / 2, Game.Resolution.Height - Global.MESSAGE_MARGIN);
 
             Global.BgmSwitch(0);
         }

@@ -47,20 +47,20 @@ namespace vector_survive
 			fixedGeometry = new Geometry();
 			keyGeometry = new Geometry();
 
-			Geometry geometry = Font.GetStringGeometry("ranking entry", Color.Gray, CURSOR_SIZE, 2);
+			Geometry geometry = Font.GetStringGeometry("ranking entry", Color.Gray, Global.CAPTION_SIZE, Global.CAPTION_GAP);
 			fixedGeometry.Add(geometry, Game.Resolution.Width / 2, Game.Resolution.Height / 4);
 
-			geometry = Font.GetStringGeometry("you are ranked at " + Ranking.GetRankString(position), Color.Gray, 8);
+			geometry = Font.GetStringGeometry("you are ranked at " + Ranking.GetRankString(position), Color.Gray, Global.MESSAGE_SIZE);
 			fixedGeometry.Add(geometry , Game.Resolution.Width / 2, Game.Resolution.Height / 2 - 72);
 
-			geometry = Font.GetStringGeometry("please entry your name", Color.Gray, 8);
+			geometry = Font.GetStringGeometry("please entry your name", Color.Gray, Global.MESSAGE_SIZE);
 			fixedGeometry.Add(geometry , Game.Resolution.Width / 2, Game.Resolution.Height / 2 + 72);
 
-			geometry = Font.GetStringGeometry("[←][→] move cursor   [↑][↓] select letter", Color.Gray, 8);
+			geometry = Font.GetStringGeometry("[←][→] move cursor   [↑][↓] select letter", Color.Gray, Global.MESSAGE_SIZE);
 			keyGeometry.Add(geometry, Game.Resolution.Width / 2, Game.Resolution.Height - NAME_SIZE);
 
-			geometry = Font.GetStringGeometry("[ escape ] cancel   [ space ] entry", Color.Gray, 8);
-			keyGeometry.Add(geometry, Game.Resolution.Width / 2, Game.Resolution.Height - 24);
+			geometry = Font.GetStringGeometry("[ escape ] cancel   [ space ] entry", Color.Gray, Global.MESSAGE_SIZE);
+			keyGeometry.Add(geometry, Game.Resolution.Width / 2, Game.Resolution.Height - Global.MESSAGE_MARGIN);
 		}
 
 		protected override void UpdateImplementation(SdlDotNetUpdateArgs args)

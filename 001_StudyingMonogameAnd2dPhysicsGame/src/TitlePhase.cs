@@ -33,7 +33,7 @@ namespace vector_survive
         {
             fixedGeometry = new Geometry();
 
-            Geometry stringGeometry = Font.GetStringGeometry(TITLE_STRING, Color.Gray, TITLE_SIZE, 2);
+            Geometry stringGeometry = Font.GetStringGeometry(TITLE_STRING, Color.Gray, TITLE_SIZE, Global.CAPTION_GAP);
             fixedGeometry.Add(stringGeometry, Game.Resolution.Width / 2, Game.Resolution.Height / 3);
 
             stringGeometry = Font.GetStringGeometry(COPY_STRING, Color.Gray, FOOTER_SIZE, .5f, Font.HorizontalPosition.Right, Font.VerticalPosition.Bottom);
@@ -43,23 +43,23 @@ namespace vector_survive
             fixedGeometry.Add(stringGeometry, 10, Game.Resolution.Height - 10);
 
             menuItems = new List<MenuItem>();
-            var item = new MenuItem(Font.GetStringGeometry(GAME_STRING, Color.White, 8));
+            var item = new MenuItem(Font.GetStringGeometry(GAME_STRING, Color.White, Global.MENU_SIZE));
             item.Activated += new MethodInvoker(() => { Game.Phase = new GamePhase(); });
             menuItems.Add(item);
 
-            item = new MenuItem(Font.GetStringGeometry(RANKING_STRING, Color.White, 8));
+            item = new MenuItem(Font.GetStringGeometry(RANKING_STRING, Color.White, Global.MENU_SIZE));
             item.Activated += new MethodInvoker(() => { Game.Phase = new RankingPhase(); });
             menuItems.Add(item);
 
-            item = new MenuItem(Font.GetStringGeometry(QUIT_STRING, Color.White, 8));
+            item = new MenuItem(Font.GetStringGeometry(QUIT_STRING, Color.White, Global.MENU_SIZE));
             item.Activated += new MethodInvoker(() => { Game.Quit(); });
             menuItems.Add(item);
 
             var location = new Point2D(Game.Resolution.Width / 2, Game.Resolution.Height * 2 / 3);
-            location.Y -= (menuItems.Count - 1) * 48 / 2.000f;
+            location.Y -= (menuItems.Count - 1) * Global.MENU_PADDING / 2;
             for(int i = 0;i < menuItems.Count;i++) {
                 menuItems[i].Location = location;
-                location.Y += 48;
+                location.Y += Global.MENU_PADDING;
             }
             Global.BgmSwitch(0);
         }
