@@ -34,12 +34,12 @@ namespace vector_survive
 		protected override void RenderImplementation(SdlDotNetRenderArgs args)
 		{
 			base.RenderImplementation(args);
-			Geometry font = Font.GetStringGeometry(
+			Geometry stringGeometry = Font.GetStringGeometry(
 				string.Format("score {0:D" + DIGITS + "}", displayScore),
 				System.Drawing.Color.White, 16, 0.5f,
 				Font.HorizontalPosition.Center, Font.VerticalPosition.Top);
 
-			Global.FixedGeometry.Add(font, Location);
+			Global.FixedGeometry.Add(stringGeometry, Location);
 		}
 	}
 }
