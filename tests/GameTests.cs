@@ -174,6 +174,22 @@ namespace VectorSurvive.Tests
 		}
 
 		[Fact]
+		public void AChasingEnemyTurnsTheShortWayAcrossTheHalfTurn()
+		{
+			EnemyChase enemy = new EnemyChase();
+			GameState.Player.Location = new Point2D(1024, 1024);
+			// 進む向きとプレイヤーの向きが ±π をはさむ時も近い側へ曲がる
+			foreach (float side in new[] { 1f, -1f })
+			{
+				enemy.Location = GameState.Player.Location + new Point2D(100, 10 * side);
+				enemy.Velocity = Vector2D.FromPoint(-5, 0.2f * side);
+				float before = enemy.Velocity.Direction;
+				enemy.Update(new SdlDotNetUpdateArgs());
+				Assert.True(Math.Sin(enemy.Velocity.Direction - before) * side > 0);
+			}
+		}
+
+		[Fact]
 		public void PauseStopsTheTimeAndResumesTheSameGameOrGoesToTheTitle()
 		{
 			GamePhase game = new GamePhase();

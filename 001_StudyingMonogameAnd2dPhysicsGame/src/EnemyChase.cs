@@ -36,6 +36,8 @@ namespace vector_survive
             }
 
             var delta = minDeltaPlayer.Direction - Velocity.Direction;
+            if(Math.PI < delta) { delta -= (float)(Math.PI * 2); }
+            else if(delta < -Math.PI) { delta += (float)(Math.PI * 2); }
             var turnSpeed = Math.Abs(delta) < TURN_SPEED ? Math.Abs(delta) : TURN_SPEED;
             var velocity = Velocity;
             if(Math.Abs(delta) < Math.PI / 2) {
