@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
@@ -87,9 +88,25 @@ namespace VectorSurvive.Tests
 			Assert.Equal(new[] { 130f, 20, 30, -30 }, new[] { location.X, location.Y, delta.X, delta.Y });
 		}
 
+		/// <summary>
+		/// 一度の Read で一部だけを返すストリームです。
+		/// </summary>
+		class ChunkedStream : MemoryStream
+		{
+			public ChunkedStream(byte[] data) : base(data) { }
+
+			public override int Read(byte[] buffer, int offset, int count)
+			{
+				return base.Read(buffer, offset, Math.Min(count, 512));
+			}
+		}
+
 		[Fact]
 		public void SoundsAndMusicPlayOnFreeChannelsAndFinishedChannelsAreReused()
 		{
+			// ストリームからも全体を読み込む
+			new VelvaLin.GameFramework.SdlDotNet.Sound(new ChunkedStream(vector_survive.Properties.Resources.MenuSelect)).Dispose();
+			new VelvaLin.GameFramework.SdlDotNet.Music(new ChunkedStream(vector_survive.Properties.Resources.Bgm1)).Dispose();
 			using (VelvaLin.GameFramework.SdlDotNet.Music music = new VelvaLin.GameFramework.SdlDotNet.Music(vector_survive.Properties.Resources.Bgm1))
 			using (VelvaLin.GameFramework.SdlDotNet.Sound sound = new VelvaLin.GameFramework.SdlDotNet.Sound(vector_survive.Properties.Resources.MenuSelect))
 			{

@@ -30,7 +30,11 @@ namespace VelvaLin.GameFramework.SdlDotNet
 		public Music(Stream stream)
 		{
 			byte[] data = new byte[stream.Length];
-			stream.Read(data, 0, data.Length);
+			int read = 0, count;
+			while (read < data.Length && (count = stream.Read(data, read, data.Length - read)) > 0)
+			{
+				read += count;
+			}
 			sound = new global::SdlDotNet.Audio.Sound(data);
 		}
 
