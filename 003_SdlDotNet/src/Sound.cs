@@ -28,12 +28,7 @@ namespace VelvaLin.GameFramework.SdlDotNet
 		/// <param name="stream">OGG formatted <see cref="Stream"/> data</param>
 		public Sound(Stream stream)
 		{
-			byte[] data = new byte[stream.Length];
-			int read = 0, count;
-			while (read < data.Length && (count = stream.Read(data, read, data.Length - read)) > 0)
-			{
-				read += count;
-			}
+			byte[] data = new BinaryReader(stream).ReadBytes((int)stream.Length);
 			sound = new global::SdlDotNet.Audio.Sound(data);
 		}
 
